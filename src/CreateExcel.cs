@@ -85,12 +85,12 @@ namespace lib
         public string CreateWorkSheetSecondPage(string workSheetName)
         {
             StringBuilder lstrData = new StringBuilder();
-            // This closes out the previous sheet's options and opens the next sheet, so the caller
-            // must already have closed that sheet's Table before calling it; its own Worksheet
-            // close tag is not written here.
+            // This closes out the previous sheet with its options and opens the next sheet, so the
+            // caller must already have closed that sheet's Table before calling it.
             lstrData.Append("<WorksheetOptions xmlns=\"urn:schemas-microsoft-com:office:excel\">\r\n");
             lstrData.Append("<Selected/>\r\n");
             lstrData.Append("</WorksheetOptions>\r\n");
+            lstrData.Append("</Worksheet>\r\n");
             lstrData.Append("<Worksheet ss:Name=\"" + workSheetName + "\">\r\n");
             lstrData.Append("<Table>\r\n");
             return lstrData.ToString();
@@ -163,9 +163,9 @@ namespace lib
             // places the row explicitly, so skipped indexes leave empty rows.
             if (rowIndex > 1)
                 lstrData.Append(" ss:Index=\"" + rowIndex.ToString() + "\"");
-            // Only a height of exactly 1 writes a fixed ss:Height with AutoFitHeight 0; every
-            // other value, including 0 or 20, is dropped and the row auto-fits instead.
-            if (rowHeight == 1)
+            // A height of 1 or more writes a fixed ss:Height with AutoFitHeight 0; below 1, such
+            // as 0, no height is written and the row auto-fits instead.
+            if (rowHeight >= 1)
                 lstrData.Append(" ss:AutoFitHeight=\"0\" ss:Height=\"" + rowHeight.ToString() + "\">\r\n");
             else
                 lstrData.Append(" ss:AutoFitHeight=\"1\">\r\n");
