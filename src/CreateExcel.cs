@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.IO;
+using System.Security;
 
 namespace lib
 {
@@ -67,9 +68,8 @@ namespace lib
         public string CreateWorkSheetFirstPage(string workSheetName, int maxColumn, int maxRow)
         {
             StringBuilder lstrData = new StringBuilder();
-            // The sheet name is inserted unescaped into an attribute value; a name holding a
-            // double quote or ampersand makes the XML invalid.
-            lstrData.Append("<Worksheet ss:Name=\"" + workSheetName + "\">\r\n");
+            // The sheet name is escaped, so a quote or ampersand in it keeps the XML valid.
+            lstrData.Append("<Worksheet ss:Name=\"" + SecurityElement.Escape(workSheetName) + "\">\r\n");
             // ExpandedColumnCount and ExpandedRowCount must be at least the real used size of the
             // table, or Excel refuses to open the file.
             lstrData.Append("<Table ss:ExpandedColumnCount=\"" + maxColumn.ToString() + "\" ss:ExpandedRowCount=\"" + maxRow.ToString() + "\" x:FullColumns=\"1\" x:FullRows=\"1\">\r\n");
@@ -91,7 +91,7 @@ namespace lib
             lstrData.Append("<Selected/>\r\n");
             lstrData.Append("</WorksheetOptions>\r\n");
             lstrData.Append("</Worksheet>\r\n");
-            lstrData.Append("<Worksheet ss:Name=\"" + workSheetName + "\">\r\n");
+            lstrData.Append("<Worksheet ss:Name=\"" + SecurityElement.Escape(workSheetName) + "\">\r\n");
             lstrData.Append("<Table>\r\n");
             return lstrData.ToString();
         }
@@ -108,7 +108,7 @@ namespace lib
 			string lstrData=null;
 			// Unlike the second-page form, no WorksheetOptions is written before the new sheet, so
 			// the previous sheet must already be fully closed.
-			lstrData="<Worksheet ss:Name=\""+workSheetName+"\">\r\n";
+			lstrData="<Worksheet ss:Name=\""+SecurityElement.Escape(workSheetName)+"\">\r\n";
 			lstrData+="<Table>\r\n";
 			return lstrData;
 		}
@@ -202,16 +202,16 @@ namespace lib
             // with "", so they are expected to be non-null.
             if (styleID != "")
                 lstrData.Append(" ss:StyleID=\"" + styleID + "\"");
-            // The formula and data go into the XML unescaped, so quotes, ampersands or angle
-            // brackets in them would break the markup.
+            // The formula and data are escaped, so quotes, ampersands or angle brackets in them
+            // keep the markup valid.
             if (formula != "")
-                lstrData.Append(" ss:Formula=\"" + formula + "\"");
+                lstrData.Append(" ss:Formula=\"" + SecurityElement.Escape(formula) + "\"");
             // A Data element is left out only when both type and data are empty; empty data with a
             // type still writes an empty Data of that type.
             if (cellType == "" && data == "")
                 lstrData.Append("></Cell>\r\n");
             else
-                lstrData.Append("><Data ss:Type=\"" + cellType + "\">" + data + "</Data></Cell>\r\n");
+                lstrData.Append("><Data ss:Type=\"" + cellType + "\">" + SecurityElement.Escape(data) + "</Data></Cell>\r\n");
 
             return lstrData.ToString();
         }

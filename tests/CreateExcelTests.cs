@@ -70,6 +70,7 @@ namespace tests
             Assert.Equal("<WorksheetOptions xmlns=\"urn:schemas-microsoft-com:office:excel\">\r\n<Selected/>\r\n</WorksheetOptions>\r\n</Worksheet>\r\n<Worksheet ss:Name=\"Notes\">\r\n<Table>\r\n",
                 mobjExcel.CreateWorkSheetSecondPage("Notes"));
             Assert.Equal("<Worksheet ss:Name=\"Log\">\r\n<Table>\r\n", mobjExcel.CreateWorkSheetOtherPage("Log"));
+            Assert.Equal("<Worksheet ss:Name=\"R&amp;D\">\r\n<Table>\r\n", mobjExcel.CreateWorkSheetOtherPage("R&D"));
         }
 
         [Fact]
@@ -94,6 +95,8 @@ namespace tests
         {
             Assert.Equal("<Cell ss:MergeDown=\"2\" ss:Index=\"3\" ss:StyleID=\"s21\" ss:Formula=\"=R1C1*2\"><Data ss:Type=\"Number\">4</Data></Cell>\r\n",
                 mobjExcel.CreateWorkSheetNewCell(3, 2, "MergeDown", "s21", "=R1C1*2", "Number", "4"));
+            Assert.Equal("<Cell ss:Formula=\"=IF(R1C1&lt;5,&quot;low&quot;)\"><Data ss:Type=\"String\">A &amp; B</Data></Cell>\r\n",
+                mobjExcel.CreateWorkSheetNewCell(1, 0, "", "", "=IF(R1C1<5,\"low\")", "String", "A & B"));
         }
 
         [Fact]
