@@ -273,11 +273,9 @@ namespace lib
         /// <returns></returns>
         public string CloseWorkSheet()
         {
-            string lstrData = null;
             // Like the other closing pieces, this relies on the caller matching every open
             // Worksheet, Table and Row in order.
-            lstrData += "</Worksheet>\r\n";
-            return lstrData;
+            return "</Worksheet>\r\n";
         }
 
         /// <summary>
