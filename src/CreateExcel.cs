@@ -13,7 +13,7 @@ namespace lib
     {
         #region create sheet public method
         /// <summary>
-        /// crate workbook的內容
+        /// create workbook的內容
         /// </summary>
         /// <returns></returns>
         public string CreateWorkBook()
